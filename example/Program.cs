@@ -92,7 +92,7 @@ public static class Host
     static TouchScreenVal Pad(float x, float width) =>
         new TouchScreenVal { touchZone = new Rect(x, 0, width, 720), texture = new Texture2D() };
 
-    // Each scene as the editor lays it out, with every field of its scripts set.
+    // Each scene as the editor lays it out, with every field that its scripts read set.
     static void Layout(string scene)
     {
         if (scene == "Menu")
@@ -108,12 +108,9 @@ public static class Host
             // One lock over each level's button; level 0 is always open.
             menu.BtnLevels = Enumerable.Range(0, 10).Select(i => Add("Lock" + i, i > 0)).ToArray();
             menu.txtCoins = Add<Text>("txtCoins");
-            menu.txtPrice = Add<Text>("txtPrice");
             menu.playBtnPointer = Add("playBtnPointer");
             menu.settingPointer = Add("settingPointer");
             menu.moreGamesPointer = Add("moreGamesPointer");
-            menu.Settings = Add<Button>("Settings");
-            menu.MoreGames = Add<Button>("MoreGames");
             menu.BtnClick = new AudioClip();
             menu.AD = Add<AdManager>("AdManager");
         }
@@ -153,9 +150,7 @@ public static class Host
             Add<AdManager>("AdManager");
             var controls = Add<FPSInputControllerMobile>("Controls");
             controls.touchMove = Pad(0, 400);
-            controls.touchJump = Pad(400, 240);
             controls.touchAim = Pad(640, 640);
-            controls.ImgButton = new Texture2D();
         }
     }
 }

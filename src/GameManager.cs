@@ -156,6 +156,8 @@ public class GameManager : MonoBehaviour
 
     public void BtnMenu()
     {
+        // The menu runs on scaled time too.
+        Time.timeScale = 1;
         SceneManager.LoadScene("Menu");
         FindObjectOfType<AdManager>().ShowUnityAds();
     }
@@ -199,9 +201,12 @@ public class GameManager : MonoBehaviour
     public void BtnRefill()
     {
         FindObjectOfType<AdManager>().ShowUnityRewardedAd();
+        StartCoroutine(Refill());
 
-        if (AdManager.reviveVideoWatched == true)
+        // The video ends frames after it starts, so the refill waits for its flag.
+        System.Collections.IEnumerator Refill()
         {
+            while (!AdManager.reviveVideoWatched) yield return null;
             RefillDialog.SetActive(false);
             // The stored fuel and the in-memory fuel are both set to 10. Clearing the flag
             // afterwards makes one watched ad refill only once.

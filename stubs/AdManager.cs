@@ -1,5 +1,6 @@
 // Stand-in for the ad services (Chartboost, Unity Ads, interstitials), which are not rebuilt:
-// each call logs what would be shown, and a rewarded video counts as watched to the end.
+// each call logs what would be shown, and a rewarded video counts as watched to the end, a frame
+// after it starts, as the service reports it once the video closes.
 using UnityEngine;
 
 public class AdManager : MonoBehaviour
@@ -14,6 +15,12 @@ public class AdManager : MonoBehaviour
     public void ShowUnityRewardedAd()
     {
         Debug.Log("Ad: rewarded video");
+        StartCoroutine(Watch());
+    }
+
+    System.Collections.IEnumerator Watch()
+    {
+        yield return null;
         reviveVideoWatched = true;
     }
 }

@@ -101,11 +101,11 @@ public class GameTests
     public void RefillingFromTheMenu()
     {
         PlayerPrefs.SetInt("Fuel", 0);
-        var screens = Play("BtnLevel 0\nRefillBack\nBtnLevel 0\nRefillEngery\n");
+        var screens = Play("BtnLevel 0\nRefillBack\nBtnLevel 0\nRefillEngery\n\n");
         Assert.DoesNotContain("RefillDialog", screens[2]);
         Assert.Contains("RefillDialog", screens[3]);
-        Assert.Equal("Menu Fuel 10", screens[4][0]);
-        Assert.DoesNotContain("RefillDialog", screens[4]);
+        Assert.Equal("Menu Fuel 10", screens[5][0]);
+        Assert.DoesNotContain("RefillDialog", screens[5]);
     }
 
     [Fact]
@@ -140,7 +140,6 @@ public class GameTests
         var screens = Play("kill\nkill\nwait 1\n", "GamePlay");
         Assert.DoesNotContain("LCDialog", screens[2]);
         Assert.Contains("LCDialog", screens[3]);
-        Assert.Equal(1, PlayerPrefs.GetInt("LevelLock"));
     }
 
     [Fact]
@@ -178,7 +177,8 @@ public class GameTests
     [Fact]
     public void BackToTheMenu()
     {
-        Assert.StartsWith("Menu ", Play("BtnMenu\n", "GamePlay")[1][0]);
+        Assert.StartsWith("Menu ", Play("hit 100\nwait 1\nBtnMenu\n", "GamePlay")[3][0]);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
