@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour
     public GameObject[] Levels;
     public Text Instructions;
     public FPSPlayer PlayerHealth;
-    private MapMarker[] Enemies1;
+    private MapMarker[] EnemyMarkers;
 
     // Start is called before the first frame update
     void Start()
@@ -185,8 +185,8 @@ public class GameManager : MonoBehaviour
         MissionDetails.SetActive(false);
         GamePlay.SetActive(true);
         // Markers are enabled only once the briefing is dismissed.
-        Enemies1 = FindObjectsOfType<MapMarker>();
-        foreach (MapMarker enemy in Enemies1)
+        EnemyMarkers = FindObjectsOfType<MapMarker>();
+        foreach (MapMarker enemy in EnemyMarkers)
         {
             enemy.enabled = true;
         }
